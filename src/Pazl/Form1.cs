@@ -109,7 +109,7 @@ namespace Pazl
 				return;
 			}
 
-			PathImages = "" + System.IO.Path.GetDirectoryName(Application.ExecutablePath) + @"\Images";
+			PathImages = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Images");
 			Text = "Pazl - " + PathImages;
 			// The game starts on the first tick, so the layout uses the window's shown, maximized
 			// size.
@@ -163,6 +163,7 @@ namespace Pazl
         // butNew
         // 
         this.butNew.BackColor = System.Drawing.Color.White;
+        this.butNew.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
         this.butNew.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
         this.butNew.ForeColor = System.Drawing.Color.Navy;
         this.butNew.ImageIndex = 0;
@@ -184,6 +185,7 @@ namespace Pazl
         // butNext
         // 
         this.butNext.BackColor = System.Drawing.Color.White;
+        this.butNext.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
         this.butNext.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
         this.butNext.ForeColor = System.Drawing.Color.Navy;
         this.butNext.ImageIndex = 1;
@@ -199,6 +201,7 @@ namespace Pazl
         // butExit
         // 
         this.butExit.BackColor = System.Drawing.Color.White;
+        this.butExit.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
         this.butExit.ForeColor = System.Drawing.Color.Navy;
         this.butExit.ImageIndex = 3;
         this.butExit.ImageList = this.image24;
@@ -274,6 +277,7 @@ namespace Pazl
         // butHelp
         // 
         this.butHelp.BackColor = System.Drawing.Color.White;
+        this.butHelp.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
         this.butHelp.ForeColor = System.Drawing.Color.Navy;
         this.butHelp.ImageIndex = 2;
         this.butHelp.ImageList = this.image24;
@@ -287,6 +291,7 @@ namespace Pazl
         // butReg
         // 
         this.butReg.BackColor = System.Drawing.Color.White;
+        this.butReg.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
         this.butReg.ForeColor = System.Drawing.Color.Navy;
         this.butReg.ImageIndex = 4;
         this.butReg.ImageList = this.image24;
@@ -300,6 +305,7 @@ namespace Pazl
         // butAbout
         // 
         this.butAbout.BackColor = System.Drawing.Color.White;
+        this.butAbout.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
         this.butAbout.ForeColor = System.Drawing.Color.Navy;
         this.butAbout.ImageIndex = 5;
         this.butAbout.ImageList = this.image24;
@@ -444,12 +450,15 @@ namespace Pazl
 					OpenFileDialog of = new OpenFileDialog();
 					of.InitialDirectory = PathImages;
 					of.Filter = "Image files (*.jpg)|*.jpg";
-					// If the dialog is cancelled, fileImage keeps the previous file, which is then
-					// reloaded.
+					// A cancelled dialog leaves the current puzzle as it is.
 					if(of.ShowDialog()==DialogResult.OK)
 					{
 						fileImage = of.FileNames[0];
 						PathImages = Path.GetDirectoryName(fileImage);
+					}
+					else
+					{
+						return false;
 					}
 				}
 				else
@@ -619,8 +628,6 @@ namespace Pazl
 			numericX = level[numericIndex];
 			numericY = level[numericIndex];
 			
-			if(game!=11)
-				game = 1;
 			// The order matters. SetScale needs rectPazl and the steps from SetNumericXY, and
 			// LoadPazl needs the shuffled cells.
 			SetImageView();
@@ -629,6 +636,8 @@ namespace Pazl
 			{
 				return false;
 			}
+			if(game!=11)
+				game = 1;
 			PazlDisturb();
 			LoadPazl();
 			DrawPazl();
@@ -671,6 +680,7 @@ namespace Pazl
 			{
 				case 0:
 					g = CreateGraphics();
+					g.Clear(Color.White);
 					g.DrawString("Выберите новый файл (каталог)", new Font("", 12), new SolidBrush(Color.Black), shiftW, 25);
 					break;
 				case 1:
@@ -866,14 +876,18 @@ namespace Pazl
 					{
 						Unit um = (Unit)aPazl[unitMove];
 						Rectangle r = um.vRect;
-						int n = um.nn;
-						// Only the cell (vRect, nn) is swapped. The source area and rotation stay
-						// with each tile. Releasing on the same tile changes nothing.
+						int n = um.nn, xv = um.xv, yv = um.yv;
+						// Only the cell (vRect, nn, xv, yv) is swapped. The source area and rotation
+						// stay with each tile. Releasing on the same tile changes nothing.
 						um.vRect = u.vRect;
 						um.nn = u.nn;
+						um.xv = u.xv;
+						um.yv = u.yv;
 						aPazl[unitMove] = um;
 						u.vRect = r;
 						u.nn = n;
+						u.xv = xv;
+						u.yv = yv;
 						aPazl[i] = u;
 						DrawUnit(um);
 						DrawUnit(u);
