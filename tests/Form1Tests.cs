@@ -130,6 +130,9 @@ namespace Pazl
 				Assert.AreEqual(counts[i], Get("numericX"), buttons[i]);
 				Assert.AreEqual(Tiles.Count, counts[i] * (int)Get("numericY"));
 			}
+			Set("iPazl", Picture(600, 600));
+			Call("butLevel1_Click", null, EventArgs.Empty);
+			Assert.AreEqual(9, Tiles.Count);
 		}
 
 		[Test]

@@ -489,7 +489,10 @@ namespace Pazl
 			if(File.Exists(fileImage))
 			{
 				Text = "Pazl - " + fileImage;
+				Image old = iPazl;
 				iPazl = Image.FromFile(fileImage);
+				if(old!=null)
+					old.Dispose();
 				return true;
 			}
 			return false;
@@ -500,13 +503,13 @@ namespace Pazl
 		{
 			try
 			{
-				// The shorter side gets the level count, and the longer side's count is derived.
-				// Example: 600×1000 with numericX = 3 gives stepXi = 200 and numericY =
-				// ToInt32(4.5) = 4, because halves round to even. Screenshot mode gives 5.
+				// The shorter side gets the level count, and the longer side gets the whole tiles
+				// that fit. Example: 600×900 with numericX = 3 gives stepXi = 200 and numericY = 4;
+				// 600×600 gives 3. Screenshot mode rounds to the nearest count, halves to even.
 				if(iPazl.Width < iPazl.Height)
 				{
 					stepXi = Convert.ToInt32((double)iPazl.Width/(double)numericX);
-					numericY = Convert.ToInt32((double)iPazl.Height/(double)stepXi-0.5);
+					numericY = (int)Math.Floor((double)iPazl.Height/(double)stepXi);
 					if(game==11 && surpriz)	// FullScreen
 					{
 						numericY = Convert.ToInt32((double)iPazl.Height/(double)stepXi);
@@ -515,7 +518,7 @@ namespace Pazl
 				else
 				{
 					stepYi = Convert.ToInt32((double)iPazl.Height/(double)numericY);
-					numericX = Convert.ToInt32((double)iPazl.Width/(double)stepYi-0.5);
+					numericX = (int)Math.Floor((double)iPazl.Width/(double)stepYi);
 					if(game==11 && surpriz)	// FullScreen
 					{
 						numericX = Convert.ToInt32((double)iPazl.Width/(double)stepYi);
@@ -675,20 +678,22 @@ namespace Pazl
 		//***
 		private bool DrawPazl()
 		{
-			Graphics g;
+			Graphics g = null;
 			switch(game)
 			{
 				case 0:
 					g = CreateGraphics();
 					g.Clear(Color.White);
-					g.DrawString("Выберите новый файл (каталог)", new Font("", 12), new SolidBrush(Color.Black), shiftW, 25);
+					Font f = new Font("", 12);
+					g.DrawString("Выберите новый файл (каталог)", f, Brushes.Black, shiftW, 25);
+					f.Dispose();
 					break;
 				case 1:
 				case 11:
 					g = CreateGraphics();
 					if(game==1)
 					{
-						SolidBrush sb = new SolidBrush(Color.White);
+						Brush sb = Brushes.White;
 						g.FillRectangle(sb, shiftW, 0, rectPazl.X-shiftW, Height);
 						g.FillRectangle(sb, rectPazl.Right, 0, rectPazl.Right+shiftWw, Height);
 						g.FillRectangle(sb, 0, 0, Width, rectPazl.Y);
@@ -697,7 +702,9 @@ namespace Pazl
 					}
 					else
 					{
-						g.DrawRectangle(new Pen(Color.Red, 2), rectPazl);
+						Pen pen = new Pen(Color.Red, 2);
+						g.DrawRectangle(pen, rectPazl);
+						pen.Dispose();
 					}
 					for(int i=0; i<aPazl.Count; i++)
 					{
@@ -718,6 +725,8 @@ namespace Pazl
 				default:
 					break;
 			}
+			if(g!=null)
+				g.Dispose();
 			return true;
 		}
 
@@ -767,6 +776,7 @@ namespace Pazl
 					break;
 			}
 			g.DrawImage(iPazl, p, u.iRect, GraphicsUnit.Pixel);
+			g.Dispose();
 		}
 	
 		//***
@@ -930,8 +940,8 @@ namespace Pazl
 			// The progress bar above the thumbnail is filled to this fraction of its width.
 			double pr = (double)prilezh/(double)aPazl.Count;
 			Info = pr;
-			CreateGraphics().DrawRectangle(new Pen(Color.Green, 1), rectView.X, rectView.Y-10, rectView.Width, 8);
-			CreateGraphics().FillRectangle(new SolidBrush(Color.Green), new Rectangle(rectView.X, rectView.Y-10,(int)(rectView.Width*Info), 8));
+			g.DrawRectangle(Pens.Green, rectView.X, rectView.Y-10, rectView.Width, 8);
+			g.FillRectangle(Brushes.Green, new Rectangle(rectView.X, rectView.Y-10,(int)(rectView.Width*Info), 8));
 
 			if(pr==1)
 			{
@@ -960,7 +970,7 @@ namespace Pazl
 				default:
 					break;
 			}
-
+			g.Dispose();
 		}
 
 		private void Form1_DoubleClick(object sender, System.EventArgs e)

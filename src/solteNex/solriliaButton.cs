@@ -96,10 +96,10 @@ namespace solteNex
                     im = this.ImageList.Images[this.ImageIndex];
                 }
 
-                // Centring uses the size of picture 0 for every picture, so the list must hold at
-                // least one image. Integer division already truncates, so the Convert calls change
-                // nothing: a 30-pixel button with 16-pixel images gives y = 15 - 8 = 7.
-                y = Convert.ToInt32(this.Height / 2) - Convert.ToInt32(this.ImageList.Images[0].Height / 2);
+                // Centring uses the list's image size for every picture. Integer division already
+                // truncates, so the Convert calls change nothing: a 30-pixel button with 16-pixel
+                // images gives y = 15 - 8 = 7.
+                y = Convert.ToInt32(this.Height / 2) - Convert.ToInt32(height / 2);
                 // The left margin equals the top margin, keeping the picture the same distance
                 // from the left and top edges.
                 x = y;
@@ -169,7 +169,7 @@ namespace solteNex
             if (this.FlatStyle == FlatStyle.Flat)
             {
                 // In Flat style every state paints the same way; only the release changes
-                // anything, by flipping Checked.
+                // anything, by flipping Checked in OnMouseUp.
                 switch (ButState)
                 {
                     /// normalstate:
@@ -217,22 +217,22 @@ namespace solteNex
                                 g.DrawImage(im, x, y, width, height);
                             }
 
-                            // The flip happens inside painting, so every repaint while ButState
-                            // stays 3 toggles Checked again, not just the mouse-up itself.
-                            Checked = !Checked;
                             break;
                         }
                 }
 
-                // Flat style always needs at least two images in the list: image 0 is drawn when
-                // Checked is true, image 1 when false, on top of any picture drawn above.
-                if (Checked)
+                // With at least two images in the list, image 0 is drawn when Checked is true,
+                // image 1 when false, on top of any picture drawn above.
+                if (this.ImageList != null && this.ImageList.Images.Count > 1)
                 {
-                    g.DrawImage(this.ImageList.Images[0], x, y, width, height);
-                }
-                else
-                {
-                    g.DrawImage(this.ImageList.Images[1], x, y, width, height);
+                    if (Checked)
+                    {
+                        g.DrawImage(this.ImageList.Images[0], x, y, width, height);
+                    }
+                    else
+                    {
+                        g.DrawImage(this.ImageList.Images[1], x, y, width, height);
+                    }
                 }
             }
 
@@ -274,7 +274,10 @@ namespace solteNex
                 // ForeColor at the middle of the gradient.
                 rr.Y = Convert.ToInt32(this.Height / 2) - Convert.ToInt32(this.Font.Height / 2);
                 // Any TextAlign value not listed above leaves the default near alignment.
-                g.DrawString(this.Text, this.Font, new SolidBrush(this.BackColor), rr, sf);
+                SolidBrush brush = new SolidBrush(this.BackColor);
+                g.DrawString(this.Text, this.Font, brush, rr, sf);
+                brush.Dispose();
+                sf.Dispose();
             }
         }
 
@@ -301,6 +304,7 @@ namespace solteNex
             // rectangle to fill:
             Rectangle r = this.ClientRectangle;
             LinearGradientBrush grad;
+            Pen pen = new Pen(this.ForeColor, 2);
 
             if (vertical)
             {
@@ -309,15 +313,17 @@ namespace solteNex
                 r.Height = r.Height / 2;
                 grad = new LinearGradientBrush(r, this.BackColor, color, LinearGradientMode.Vertical);
                 g.FillRectangle(grad, r);
+                grad.Dispose();
                 grad = new LinearGradientBrush(r, color, this.BackColor, LinearGradientMode.Vertical);
                 // For an odd height the second half starts one pixel short of the bottom, e.g.
                 // height 31 gives halves 0..14 and 15..29.
                 r.Y = r.Height;
                 g.FillRectangle(grad, r);
+                grad.Dispose();
 
                 // The line ends at (width, half height), so it runs along the seam only because
                 // both y values equal the half height.
-                g.DrawLine(new Pen(this.ForeColor, 2), 0, r.Y, r.Width, r.Height);
+                g.DrawLine(pen, 0, r.Y, r.Width, r.Height);
             }
             else
             {
@@ -325,14 +331,18 @@ namespace solteNex
                 r.Width = r.Width / 2;
                 grad = new LinearGradientBrush(r, this.BackColor, color, LinearGradientMode.Horizontal);
                 g.FillRectangle(grad, r);
+                grad.Dispose();
                 grad = new LinearGradientBrush(r, color, this.BackColor, LinearGradientMode.Horizontal);
                 r.X = r.Width;
                 g.FillRectangle(grad, r);
+                grad.Dispose();
 
                 // The end point is (half width, full height) because r.X and r.Width are both the
                 // half width, giving a vertical line down the seam.
-                g.DrawLine(new Pen(this.ForeColor, 2), r.X, 0, r.Width, r.Height);
+                g.DrawLine(pen, r.X, 0, r.Width, r.Height);
             }
+
+            pen.Dispose();
         }
 
         /// <summary>
@@ -355,6 +365,11 @@ namespace solteNex
         protected override void OnMouseUp(MouseEventArgs e)
         {
             ButState = 3;
+            if (this.FlatStyle == FlatStyle.Flat)
+            {
+                Checked = !Checked;
+            }
+
             this.Invalidate();
             base.OnMouseUp(e);
         }
@@ -365,10 +380,10 @@ namespace solteNex
         /// <param name="e">Event arguments.</param>
         protected override void OnMouseLeave(EventArgs e)
         {
-            // Leaving returns to the normal look even while a button is held, and
-            // base.OnMouseLeave is not called here.
+            // Leaving returns to the normal look even while a button is held.
             ButState = 0;
             this.Invalidate();
+            base.OnMouseLeave(e);
         }
 
         /// <summary>
@@ -377,9 +392,9 @@ namespace solteNex
         /// <param name="e">Event arguments.</param>
         protected override void OnMouseEnter(EventArgs e)
         {
-            // base.OnMouseEnter is not called here, so the inherited hover handling is bypassed.
             ButState = 1;
             this.Invalidate();
+            base.OnMouseEnter(e);
         }
 
         /// <summary>
