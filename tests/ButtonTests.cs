@@ -13,12 +13,12 @@ namespace Pazl
 	[TestFixture]
 	public class ButtonTests
 	{
-		private static void Call(solriliaButton button, string name, EventArgs e)
+		private static void Call(GradientButton button, string name, EventArgs e)
 		{
-			typeof(solriliaButton).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { e });
+			typeof(GradientButton).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { e });
 		}
 
-		private static void Paint(solriliaButton button)
+		private static void Paint(GradientButton button)
 		{
 			using(Bitmap b = new Bitmap(button.Width, button.Height))
 			using(Graphics g = Graphics.FromImage(b))
@@ -30,7 +30,7 @@ namespace Pazl
 		[Test]
 		public void FlatButtonTurnsOncePerRelease()
 		{
-			solriliaButton button = new solriliaButton();
+			GradientButton button = new GradientButton();
 			button.FlatStyle = FlatStyle.Flat;
 			button.Text = "Легкий";
 			Paint(button);
@@ -48,7 +48,7 @@ namespace Pazl
 		[Test]
 		public void HoverRaisesMouseEvents()
 		{
-			solriliaButton button = new solriliaButton();
+			GradientButton button = new GradientButton();
 			int raised = 0;
 			button.MouseEnter += delegate { raised++; };
 			button.MouseLeave += delegate { raised++; };

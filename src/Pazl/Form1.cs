@@ -30,16 +30,16 @@ namespace Pazl
 		/// </summary>
 		private int[] level = { 3, 6, 9, 12, 8 };
 		private int numericIndex = 0;
-		private solteNex.solriliaButton butExit;
+		private solteNex.GradientButton butExit;
 		private System.Windows.Forms.Timer timer1;
-		private solteNex.solriliaButton butNext;
-		private solteNex.solriliaButton butNew;
-		private solteNex.solriliaButton butLevel1;
+		private solteNex.GradientButton butNext;
+		private solteNex.GradientButton butNew;
+		private solteNex.GradientButton butLevel1;
 		private System.Windows.Forms.Label labelLevel;
-		private solteNex.solriliaButton butLevel2;
-		private solteNex.solriliaButton butLevel3;
-		private solteNex.solriliaButton butHelp;
-		private solteNex.solriliaButton butReg;
+		private solteNex.GradientButton butLevel2;
+		private solteNex.GradientButton butLevel3;
+		private solteNex.GradientButton butHelp;
+		private solteNex.GradientButton butReg;
 		private System.Windows.Forms.ImageList image16;
 		private System.Windows.Forms.ImageList image24;
 		private System.Windows.Forms.ToolTip toolTip1;
@@ -51,8 +51,8 @@ namespace Pazl
 		private int shiftWw= 20;
 		private int shiftHh = 40;
 		private int shiftViewH = 100;
-		private solteNex.solriliaButton butAbout;
-		private solteNex.solriliaButton butLevel4;
+		private solteNex.GradientButton butAbout;
+		private solteNex.GradientButton butLevel4;
 		private System.ComponentModel.IContainer components;
 
 		// 0 - start window	1 - game	2 - finish game	11 - fullscreen
@@ -143,21 +143,21 @@ namespace Pazl
 		{
         this.components = new System.ComponentModel.Container();
         System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(Form1));
-        this.butNew = new solteNex.solriliaButton();
+        this.butNew = new solteNex.GradientButton();
         this.image24 = new System.Windows.Forms.ImageList(this.components);
-        this.butNext = new solteNex.solriliaButton();
-        this.butExit = new solteNex.solriliaButton();
+        this.butNext = new solteNex.GradientButton();
+        this.butExit = new solteNex.GradientButton();
         this.timer1 = new System.Windows.Forms.Timer(this.components);
-        this.butLevel1 = new solteNex.solriliaButton();
+        this.butLevel1 = new solteNex.GradientButton();
         this.image16 = new System.Windows.Forms.ImageList(this.components);
         this.labelLevel = new System.Windows.Forms.Label();
-        this.butLevel2 = new solteNex.solriliaButton();
-        this.butLevel3 = new solteNex.solriliaButton();
-        this.butHelp = new solteNex.solriliaButton();
-        this.butReg = new solteNex.solriliaButton();
+        this.butLevel2 = new solteNex.GradientButton();
+        this.butLevel3 = new solteNex.GradientButton();
+        this.butHelp = new solteNex.GradientButton();
+        this.butReg = new solteNex.GradientButton();
         this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-        this.butAbout = new solteNex.solriliaButton();
-        this.butLevel4 = new solteNex.solriliaButton();
+        this.butAbout = new solteNex.GradientButton();
+        this.butLevel4 = new solteNex.GradientButton();
         this.SuspendLayout();
         // 
         // butNew

@@ -7,9 +7,9 @@ namespace solteNex
     using System.Windows.Forms;
 
     /// <summary>
-    /// User control: solriliaButton.
+    /// User control: GradientButton.
     /// </summary>
-    public class solriliaButton : Button
+    public class GradientButton : Button
     {
         /// <summary>
         /// Состояния кнопки.
@@ -37,9 +37,9 @@ namespace solteNex
         private Container components = null;
 
         /// <summary>
-        /// Initializes a new instance of the solriliaButton class.
+        /// Initializes a new instance of the GradientButton class.
         /// </summary>
-        public solriliaButton()
+        public GradientButton()
         {
             // This call is required by the Windows.Forms Designer.
             this.InitializeComponent();
