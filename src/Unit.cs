@@ -3,7 +3,7 @@ using System.Drawing;
 ////************класс звена************
 
 /// <summary>
-/// A link. 
+/// A puzzle tile.
 /// </summary>
 internal struct Unit
 {
@@ -43,9 +43,9 @@ internal struct Unit
     public Rectangle vRect;
 
     /// <summary>
-    /// Offset status.
+    /// Rotation in quarter turns clockwise, 0–3.
     /// </summary>
-    public int con;
+    public int rotation;
 
     /// <summary>
     /// Initializes a new instance of the Unit structure.
@@ -57,8 +57,8 @@ internal struct Unit
     /// <param name="yv">Offset y.</param>
     /// <param name="iRect">Initial rectangle.</param>
     /// <param name="vRect">Offset rectangle.</param>
-    /// <param name="con">Offset status.</param>
-    public Unit(int nn, int x, int y, int xv, int yv, Rectangle iRect, Rectangle vRect, int con)
+    /// <param name="rotation">Rotation in quarter turns clockwise, 0–3.</param>
+    public Unit(int nn, int x, int y, int xv, int yv, Rectangle iRect, Rectangle vRect, int rotation)
     {
         // A struct constructor must assign every field before returning.
         this.nn = nn;
@@ -68,21 +68,21 @@ internal struct Unit
         this.yv = yv;
         this.iRect = iRect;
         this.vRect = vRect;
-        this.con = con;
+        this.rotation = rotation;
     }
 
     /// <summary>
-    /// Set con (counter).
+    /// Turn the tile a quarter clockwise.
     /// </summary>
     public void Turn()
     {
-        // con cycles 0, 1, 2, 3, 0, matching the four turns a tile can show; a value set above 3
-        // through the constructor keeps growing and never wraps.
-        this.con++;
-        // Only exactly 4 wraps to 0, so con must start between 0 and 3 for the cycle to hold.
-        if (this.con == 4)
+        // rotation cycles 0, 1, 2, 3, 0, matching the four turns a tile can show; a value set
+        // above 3 through the constructor keeps growing and never wraps.
+        this.rotation++;
+        // Only exactly 4 wraps to 0, so rotation must start between 0 and 3 for the cycle to hold.
+        if (this.rotation == 4)
         {
-            this.con = 0;
+            this.rotation = 0;
         }
     }
 } // End of struct

@@ -168,12 +168,12 @@ namespace Pazl
 		{
 			StartWith(600, 400);
 			Rectangle cell = (Rectangle)Field(Tiles[3], "vRect");
-			int con = (int)Field(Tiles[3], "con");
+			int rotation = (int)Field(Tiles[3], "rotation");
 			for(int i=1; i<=4; i++)
 			{
 				Mouse("Form1_MouseMove", MouseButtons.None, cell);
 				Mouse("Form1_MouseDown", MouseButtons.Right, cell);
-				Assert.AreEqual((con + i) % 4, Field(Tiles[3], "con"));
+				Assert.AreEqual((rotation + i) % 4, Field(Tiles[3], "rotation"));
 			}
 		}
 
@@ -186,7 +186,7 @@ namespace Pazl
 			{
 				object u = tiles[i];
 				u.GetType().GetField("nn").SetValue(u, i);
-				u.GetType().GetField("con").SetValue(u, 0);
+				u.GetType().GetField("rotation").SetValue(u, 0);
 				tiles[i] = u;
 			}
 			Mouse("Form1_MouseMove", MouseButtons.None, Rectangle.Empty);

@@ -174,7 +174,7 @@ namespace Pazl
         this.butNew.TabIndex = 0;
         this.butNew.Text = "Новый файл";
         this.toolTip1.SetToolTip(this.butNew, "Новый файл (каталог)");
-        this.butNew.Click += new System.EventHandler(this.button1_Click);
+        this.butNew.Click += new System.EventHandler(this.butNew_Click);
         // 
         // image24
         // 
@@ -390,7 +390,7 @@ namespace Pazl
 			}
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void butNew_Click(object sender, System.EventArgs e)
 		{
 			if(LoadFile(true))
 			{		
@@ -742,10 +742,10 @@ namespace Pazl
 		{
 			Graphics g = CreateGraphics();
 			Point[] p = null;
-			// con must be 0–3, or p stays null. The three points are the destination's upper-left,
-			// upper-right and lower-left corners. Cases 1, 2 and 3 turn the tile 90°, 180° and
+			// rotation must be 0–3, or p stays null. The three points are the destination's
+			// upper-left, upper-right and lower-left corners. Cases 1, 2 and 3 turn the tile 90°, 180° and
 			// 270° clockwise.
-			switch(u.con)
+			switch(u.rotation)
 			{
 				case 0:
 					p = new Point[3]{
@@ -930,7 +930,7 @@ namespace Pazl
 				// List order is home order, so a tile counts when it sits in the cell right after
 				// the previous entry's cell and is unrotated. The first entry must be in cell 0.
 				// The result is 1 only when every tile is home and upright.
-				if(u.nn==n+1 && u.con==0)
+				if(u.nn==n+1 && u.rotation==0)
 				{
 					prilezh++;
 				}
