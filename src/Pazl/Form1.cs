@@ -91,10 +91,9 @@ namespace Pazl
 					IDataObject iData = Clipboard.GetDataObject();
 					SendKeys.SendWait("+{PRTSC}");
 
-					if (iData.GetDataPresent(DataFormats.Bitmap)==true)
+					if (iData.GetDataPresent(DataFormats.Bitmap))
 					{
-						Bitmap img = (Bitmap)iData.GetData(DataFormats.Bitmap);
-						iPazl = img;
+						iPazl = (Bitmap)iData.GetData(DataFormats.Bitmap);
 					}
 					if (iPazl != null)
 					{
@@ -437,7 +436,7 @@ namespace Pazl
 			}
 			// A null image or a zero size gives an empty rectangle. Division by zero yields
 			// infinity or NaN, which Convert.ToInt32 rejects.
-			return new Rectangle(0,0,0,0);
+			return Rectangle.Empty;
 		}
 
 		//***
@@ -529,8 +528,6 @@ namespace Pazl
 				// A zero count along the long side would leave no tiles.
 				if(numericY!=0)
 				{
-				Rectangle rect = new Rectangle(0,0,0,0);
-				Rectangle rpto = new Rectangle(0,0,0,0);
 				aPazl.Clear();
 				int nn=0;
 				for(int x=0; x<numericX; x++)
@@ -539,7 +536,7 @@ namespace Pazl
 					{
 						// Tiles are added column by column, so nn = x*numericY + y matches each
 						// tile's home cell. Each tile also gets a random rotation 0–3.
-						Unit u = new Unit(nn,x,y,x,y,rect,rpto,rand.Next(4));
+						Unit u = new Unit(nn,x,y,x,y,Rectangle.Empty,Rectangle.Empty,rand.Next(4));
 						aPazl.Add(u);
 						nn++;
 					}
@@ -938,12 +935,11 @@ namespace Pazl
 				
 			}
 			// The progress bar above the thumbnail is filled to this fraction of its width.
-			double pr = (double)prilezh/(double)aPazl.Count;
-			Info = pr;
+			Info = (double)prilezh/(double)aPazl.Count;
 			g.DrawRectangle(Pens.Green, rectView.X, rectView.Y-10, rectView.Width, 8);
 			g.FillRectangle(Brushes.Green, new Rectangle(rectView.X, rectView.Y-10,(int)(rectView.Width*Info), 8));
 
-			if(pr==1)
+			if(Info==1)
 			{
 				game = 2;
 				if(game==11)

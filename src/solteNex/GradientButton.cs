@@ -85,7 +85,7 @@ namespace solteNex
 
             // An image list is required for drawing any picture; without one width, height, x and
             // y stay zero and no picture is set from it.
-            if (! (this.ImageList == null))
+            if (this.ImageList != null)
             {
                 width = this.ImageList.ImageSize.Width;
                 height = this.ImageList.ImageSize.Height;
@@ -96,10 +96,9 @@ namespace solteNex
                     im = this.ImageList.Images[this.ImageIndex];
                 }
 
-                // Centring uses the list's image size for every picture. Integer division already
-                // truncates, so the Convert calls change nothing: a 30-pixel button with 16-pixel
-                // images gives y = 15 - 8 = 7.
-                y = Convert.ToInt32(this.Height / 2) - Convert.ToInt32(height / 2);
+                // Centring uses the list's image size for every picture: a 30-pixel button with
+                // 16-pixel images gives y = 15 - 8 = 7.
+                y = this.Height / 2 - height / 2;
                 // The left margin equals the top margin, keeping the picture the same distance
                 // from the left and top edges.
                 x = y;
@@ -116,11 +115,11 @@ namespace solteNex
                 // keep the configured direction.
                 switch (ButState)
                 {
-                    /// normalstate:
+                    // normalstate:
                     case 0:
                         {
                             DrawGrad(g, this.ForeColor, vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y, width, height);
                             }
@@ -128,11 +127,11 @@ namespace solteNex
                             break;
                         }
 
-                    /// mouseOver:
+                    // mouseOver:
                     case 1:
                         {
                             DrawGrad(g, this.ForeColor, !vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y, width, height);
                             }
@@ -140,11 +139,11 @@ namespace solteNex
                             break;
                         }
 
-                    /// buttonDown:
+                    // buttonDown:
                     case 2:
                         {
                             DrawGrad(g, this.ForeColor, !vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y + common, width, height - common * 2);
                             }
@@ -152,11 +151,11 @@ namespace solteNex
                             break;
                         }
 
-                    /// buttonUp:
+                    // buttonUp:
                     case 3:
                         {
                             DrawGrad(g, this.ForeColor, vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y, width, height);
                             }
@@ -172,11 +171,11 @@ namespace solteNex
                 // anything, by flipping Checked in OnMouseUp.
                 switch (ButState)
                 {
-                    /// normalstate:
+                    // normalstate:
                     case 0:
                         {
                             DrawGrad(g, this.ForeColor, vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y, width, height);
                             }
@@ -184,11 +183,11 @@ namespace solteNex
                             break;
                         }
 
-                    /// MouseOver:
+                    // MouseOver:
                     case 1:
                         {
                             DrawGrad(g, this.ForeColor, vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y, width, height);
                             }
@@ -196,11 +195,11 @@ namespace solteNex
                             break;
                         }
 
-                    /// buttonDown:
+                    // buttonDown:
                     case 2:
                         {
                             DrawGrad(g, this.ForeColor, vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y, width, height);
                             }
@@ -208,11 +207,11 @@ namespace solteNex
                             break;
                         }
 
-                    /// buttonUp:
+                    // buttonUp:
                     case 3:
                         {
                             DrawGrad(g, this.ForeColor, vertical);
-                            if (!(im == null))
+                            if (im != null)
                             {
                                 g.DrawImage(im, x, y, width, height);
                             }
@@ -267,12 +266,12 @@ namespace solteNex
                         }
                 }
 
-                /// Определяем положение:
+                // Определяем положение:
                 Rectangle rr = r;
                 // Only the vertical position is centred; horizontal placement comes from the
                 // StringFormat alignment. Text is drawn in BackColor so it contrasts with the
                 // ForeColor at the middle of the gradient.
-                rr.Y = Convert.ToInt32(this.Height / 2) - Convert.ToInt32(this.Font.Height / 2);
+                rr.Y = this.Height / 2 - this.Font.Height / 2;
                 // Any TextAlign value not listed above leaves the default near alignment.
                 SolidBrush brush = new SolidBrush(this.BackColor);
                 g.DrawString(this.Text, this.Font, brush, rr, sf);
