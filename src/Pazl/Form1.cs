@@ -740,8 +740,8 @@ namespace Pazl
 			Graphics g = CreateGraphics();
 			Point[] p = null;
 			// rotation must be 0–3, or p stays null. The three points are the destination's
-			// upper-left, upper-right and lower-left corners. Cases 1, 2 and 3 turn the tile 90°, 180° and
-			// 270° clockwise.
+			// upper-left, upper-right and lower-left corners. Cases 1, 2 and 3 turn the tile 90°,
+			// 180° and 270° clockwise.
 			switch(u.rotation)
 			{
 				case 0:
